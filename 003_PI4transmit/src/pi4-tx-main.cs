@@ -17,8 +17,6 @@ using setupAll_data;
 
 namespace PI4_transmit
 {
-	public delegate void AbortThreadEventHandler(object sender, EventArgs e);
-
 	public class Form_PI4_main : Form
 	{
 		public event AbortThreadEventHandler AbortThreads;
