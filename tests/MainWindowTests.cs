@@ -88,6 +88,8 @@ namespace PI4_transmit.Tests
 			Assert.Equal("system", SetupAll_Data.audioDeviceOutputDevice);
 			Assert.Equal(-12, SetupAll_Data.audioOutputLevel);
 			Assert.Equal(0, SetupAll_Data.keyingStyle);
+			Assert.Equal("", SetupAll_Data.WavOutFolder);
+			Assert.Equal("", SetupAll_Data.pttComPort);
 		}
 
 		[Fact]
@@ -104,10 +106,12 @@ namespace PI4_transmit.Tests
 				CheckBox transmit = Ui.Find<CheckBox>(form, "cB_transmit");
 				Assert.True(transmit.Enabled);
 
+				// Checked at second 54 or 55 the sound may start before the waiting shows.
+				Ui.Until(() => DateTime.UtcNow.Second < 54 || DateTime.UtcNow.Second > 55, 3);
 				transmit.Checked = true;
 				Assert.True(Ui.Until(() => status() == "Waiting to start at the 55 second", 1), status());
 				Assert.True(Ui.Until(() => status().StartsWith("TX start: "), 65), status());
-				Assert.InRange(DateTime.UtcNow.Second, 55, 56);
+				Assert.InRange(DateTime.UtcNow.Second, 54, 56);
 				Assert.True(Ui.Until(() => File.ReadAllText(log).Contains("\tOZ2M/B\tOZ2M JO55WM\n"), 5), File.ReadAllText(log));
 
 				transmit.Checked = false;
