@@ -1,19 +1,18 @@
 using System;
 using System.Windows.Forms;
+using pi4_parameters;
 
 namespace hamradio
 {
 	public class Hamradio
 	{
-		private const string pi4Chars = "0123456789ABCDEFGHIJKLMNOPQRSTUVWXYZ /";
-
 		/// <summary>
 		/// Lets a PI4 character (in either case, the box turns it upper) or an editing key through
 		/// and swallows any other key.
 		/// </summary>
 		public static bool isValidPI4Key(KeyPressEventArgs e)
 		{
-			if (!char.IsControl(e.KeyChar) && pi4Chars.IndexOf(char.ToUpperInvariant(e.KeyChar)) < 0)
+			if (!char.IsControl(e.KeyChar) && pi4Consts.characters.IndexOf(char.ToUpperInvariant(e.KeyChar)) < 0)
 				e.Handled = true;
 			return !e.Handled;
 		}
