@@ -55,9 +55,9 @@ namespace wavFileOutput
 
         public static void wavWrite(string fileName, int sampleRate, double[] samples)
         {
+            Stream outputFileStrm  = new FileStream(fileName, FileMode.Create);          // Open file with "filename" string
             try
             {
-                Stream outputFileStrm  = new FileStream(fileName, FileMode.Create);      // Open file with "filename" string
                 // The count is taken from the array before any sample is written, so the header
                 // sizes can go out first. A null array throws here.
                 int samplesTotal = samples.Length;  // Get number of samples, which really is an array length
@@ -84,12 +84,15 @@ namespace wavFileOutput
                     }
                     binaryWriter.Write(sampleOut);                      // And Finally Write out the sample in a 16 bit container
                 }
-                outputFileStrm.Close();                                 // Close the file
             }
             catch (SystemException fileException)
             {
                 // Any SystemException, including a null array, propagates to the caller.
                 throw fileException;                                    // Catch any .NET File class errors.
+            }
+            finally
+            {
+                outputFileStrm.Close();                                 // Close the file, also after an error
             }
         }
     }
