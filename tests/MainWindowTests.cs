@@ -125,6 +125,19 @@ namespace PI4_transmit.Tests
 		}
 
 		[Fact]
+		public void SetupClosedByItsCloseButtonRestoresAsCancelDoes()
+		{
+			open();
+			SetupAll_Data.audioOutputLevel = -30;
+			Ui.WithDialog<setupAll.SetupAll>(Ui.Menu(form, "setupToolStripMenuItem_setup"), dialog =>
+			{
+				Ui.Find<NumericUpDown>(dialog, "NUD_outputLevel").Value = -6;
+				Assert.Equal(-6, SetupAll_Data.audioOutputLevel);
+			});
+			Assert.Equal(-30, SetupAll_Data.audioOutputLevel);
+		}
+
+		[Fact]
 		public void SetupTestButtonPlaysTheToneForFiveSeconds()
 		{
 			openReady();

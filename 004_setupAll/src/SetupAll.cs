@@ -11,8 +11,8 @@ namespace setupAll
 
     /// <summary>
     /// Setup dialog that writes each change straight into SetupAll_Data as the operator edits, so
-    /// the rest of the program sees it at once. Cancel writes back the values saved when the dialog
-    /// loaded.
+    /// the rest of the program sees it at once. Closing it other than with OK writes back the values
+    /// saved when the dialog loaded.
     /// </summary>
     public class SetupAll : Form
     {
@@ -404,6 +404,7 @@ namespace setupAll
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
             this.Text = "PI4-TX setup";
             this.Load += new System.EventHandler(this.SetupAll_Load);
+            this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.SetupAll_FormClosed);
             this.groupBox_audio.ResumeLayout(false);
             this.groupBox_audio.PerformLayout();
             ((System.ComponentModel.ISupportInitialize)(this.NUD_outputLevel)).EndInit();
@@ -613,9 +614,10 @@ namespace setupAll
                 this.comboBox_OutputSelect.Items.RemoveAt(0);
             }
 
-            // Index -1 occurs while the list is being rebuilt, so nothing is stored then.
+            // Index -1 occurs while the list is being rebuilt, so nothing is stored then; the
+            // placeholder stores no device.
             if (this.comboBox_OutputSelect.SelectedIndex >= 0)
-                SetupAll_Data.audioDeviceOutputDevice = this.comboBox_OutputSelect.Text;
+                SetupAll_Data.audioDeviceOutputDevice = this.selectItemIncluded ? "" : this.comboBox_OutputSelect.Text;
         }
 
         private void NUD_outputLevel_ValueChanged(object sender, EventArgs e)
@@ -673,6 +675,16 @@ namespace setupAll
             SetupAll_Data.pttDTR = orgPttDTR;
             SetupAll_Data.pttRTS = orgPttRTS;
             SetupAll_Data.pttComPort = orgPttComPort;
+        }
+
+        /// <summary>
+        /// Closed any way but OK, by Cancel, Esc or the title bar's close button, the dialog
+        /// restores what it wrote live.
+        /// </summary>
+        private void SetupAll_FormClosed(object sender, FormClosedEventArgs e)
+        {
+            if (this.DialogResult != DialogResult.OK)
+                button_cancel_Click(sender, e);
         }
 
         private void button_pttTest800_Click(object sender, EventArgs e)
