@@ -3,7 +3,11 @@ using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
+using my_portaudiosharp;
 using PI4_transmit.Properties;
 using setupAll_data;
 using Xunit;
@@ -122,6 +126,47 @@ namespace PI4_transmit.Tests
 				stub.Kill();
 				File.Delete(log);
 			}
+		}
+
+		[Fact]
+		public void TransmitGoesOnWhenTheReportServerDoesNotAnswer()
+		{
+			// A port that nobody listens on, as when the network or the report server is down.
+			TcpListener closed = new TcpListener(IPAddress.Loopback, 0);
+			closed.Start();
+			WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + ((IPEndPoint)closed.LocalEndpoint).Port);
+			closed.Stop();
+			form = new Form_PI4_main();
+			form.reportUsing();
+		}
+
+		[Fact]
+		public void RepeatedSequenceRunningOutOffSecond55GoesOnWhereTheMinuteStands()
+		{
+			// The callback as the sound device calls it, on a window that is not shown and so has
+			// no device of its own; the 60 s buffer starts at second 55 and has just run out.
+			form = new Form_PI4_main();
+			float[] buffer = new float[60 * 12000];
+			IntPtr output = Marshal.AllocHGlobal(2 * 1000 * sizeof(float));
+			PortAudio.PaStreamCallbackTimeInfo time = new PortAudio.PaStreamCallbackTimeInfo();
+			BindingFlags own = BindingFlags.NonPublic | BindingFlags.Instance;
+			typeof(Form_PI4_main).GetField("callbackBuffer_out", own).SetValue(form, buffer);
+			typeof(Form_PI4_main).GetField("txContinue", own).SetValue(form, true);
+			FieldInfo index = typeof(Form_PI4_main).GetField("iCallbackBuffer_out", own);
+			Func<int> runOut = () =>
+			{
+				index.SetValue(form, buffer.Length);
+				form.myPaStreamCallback(IntPtr.Zero, output, 1000, ref time, 0, IntPtr.Zero);
+				return (int)index.GetValue(form);
+			};
+
+			// At second 52 the last 3 s of the buffer, the carrier, are still to come.
+			Assert.True(Ui.Until(() => DateTime.UtcNow.Second == 52, 61));
+			Assert.Equal(buffer.Length - 3 * 12000 + 1000, runOut());
+			// At second 57 the first 2 s are past.
+			Assert.True(Ui.Until(() => DateTime.UtcNow.Second == 57, 6));
+			Assert.Equal(2 * 12000 + 1000, runOut());
+			Marshal.FreeHGlobal(output);
 		}
 
 		[Fact]

@@ -133,6 +133,11 @@ namespace PI4_transmit
 				url+="&cwmessage=" + Hamradio.urlSafeStr(TB_cwMessages.Text);
 				string ss = webClient.DownloadString(url);
 			}
+			catch( WebException )
+			{
+				// The report is only a count of use: with no network or no server the
+				// transmission goes on without it.
+			}
 			finally
 			{
 				webClient.Dispose();
@@ -175,12 +180,15 @@ namespace PI4_transmit
 				txContinue = true;
 				txTimeSync = true;
 
-				// The encoder gets a 60 second period and the start second, and fills
-				// callbackBuffer_out before the index is set to -1, because the audio callback
-				// reads the buffer as soon as it sees -1.
+				// The encoder gets a 60 second period and the start second, and fills its own
+				// buffer; callbackBuffer_out takes it only just before the index is set to -1,
+				// because the audio callback drops callbackBuffer_out while it sees -2 and reads
+				// it as soon as it sees -1.
 				PI4_encoder_tool.PI4_enc pi4_enc = new PI4_encoder_tool.PI4_enc((double)60,startPoint);
-				pi4_enc.generate(60, TB_mgmMessages.Text, TB_cwMessages.Text,SetupAll_Data.keyingStyle, out callbackBuffer_out);
+				float[] buffer;
+				pi4_enc.generate(60, TB_mgmMessages.Text, TB_cwMessages.Text,SetupAll_Data.keyingStyle, out buffer);
 
+				callbackBuffer_out = buffer;
 				iCallbackBuffer_out = -1;
 				
 				beginReportUsing();
@@ -204,15 +212,15 @@ namespace PI4_transmit
 				double toneFreq = 800.0f; // 800 Hz
 				
 				// Five seconds of an 800 Hz sine at 12000 samples per second gives 60000 samples.
-				callbackBuffer_out = new float[(int)(5*sampleRate)];    
+				float[] buffer = new float[(int)(5*sampleRate)];    
 				
 				double phase = 0;
 				double step = 2.0 * Math.PI * toneFreq / (double)sampleRate;
 
-    			for (int i = 0; i < callbackBuffer_out.Length; i++)
+    			for (int i = 0; i < buffer.Length; i++)
     			{
 
-					callbackBuffer_out[i]=(float)Math.Sin(phase);
+					buffer[i]=(float)Math.Sin(phase);
 					phase+=step;
 				}
 
@@ -221,6 +229,8 @@ namespace PI4_transmit
 				txContinue = false;
 				txTimeSync = false;
 
+				// As for a message, the finished buffer is handed over just before the -1.
+				callbackBuffer_out = buffer;
 				iCallbackBuffer_out = -1;
 				
 			}
@@ -255,9 +265,9 @@ namespace PI4_transmit
 			
 			try
 			{
-				// The port is reopened only when the name changes; DTR and RTS are driven low
-				// after opening so the transmitter stays unkeyed.
-				if(serialPort_ptt.PortName != SetupAll_Data.pttComPort)
+				// The port is reopened when the name changes or it was closed; DTR and RTS are
+				// driven low after opening so the transmitter stays unkeyed.
+				if(serialPort_ptt.PortName != SetupAll_Data.pttComPort || !serialPort_ptt.IsOpen)
 				{
 					// close old port
 					if(serialPort_ptt.IsOpen)
@@ -431,6 +441,7 @@ namespace PI4_transmit
 			
 			setupAll.SetupAll f3 = new setupAll.SetupAll(pttTestStart);
 			f3.ShowDialog();
+			f3.Dispose();
 
 		}
 		private void TB_mgmMessages_KeyPress(object sender, KeyPressEventArgs e)
@@ -904,6 +915,10 @@ namespace PI4_transmit
 				// index into callbackBuffer_out.
 				if( this.iCallbackBuffer_out ==-1 && callbackBuffer_out!=null)
 				{
+					// Silence while waiting, because PortAudio plays whatever is left in the
+					// output buffer.
+					Marshal.Copy(new float[frameCount*2], 0, output, (int)frameCount*2);
+
 					DateTime now = DateTime.UtcNow;
 					// Transmission opens in a window from 54.800 s to 55.200 s of the UTC minute,
 					// so a callback landing just before the start second still starts on time;
@@ -953,17 +968,18 @@ namespace PI4_transmit
 							}
 							else if ( nowSec >= startPoint )
 							{
-								// Past the start second the index is set back by 12000 samples,
-								// one second at 12 kHz, for each second late, counted from
-								// tmpOutputBuf.Length.
-								iCallbackBuffer_out=tmpOutputBuf.Length-(nowSec-startPoint)*12000;
+								// Past the start second the index skips ahead by 12000 samples,
+								// one second at 12 kHz, for each second late, so the sequence
+								// stands where the minute stands.
+								iCallbackBuffer_out=(nowSec-startPoint)*12000;
 							}
 							else if ( nowSec > 50 )
 							{
-								// Between seconds 51 and 54 the index skips ahead by 12000 samples
-								// for each second still left before the start; at second 52 that
-								// is 3 * 12000 = 36000.
-								iCallbackBuffer_out=(startPoint-nowSec)*12000;
+								// Between seconds 51 and 53 the index goes back from the end of
+								// the buffer by 12000 samples for each second still left before
+								// the start, so the carrier plays on until then; at second 52
+								// that is 3 * 12000 = 36000 before the end.
+								iCallbackBuffer_out=callbackBuffer_out.Length-(startPoint-nowSec)*12000;
 							}
 							else
 							{
