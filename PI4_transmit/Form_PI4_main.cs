@@ -131,7 +131,7 @@ namespace PI4_transmit
 				string url = "http://beacon-tools.example/software/pi4-tx/version.php?";
 				url+="pi4message=" + Hamradio.urlSafeStr(TB_mgmMessages.Text);
 				url+="&cwmessage=" + Hamradio.urlSafeStr(TB_cwMessages.Text);
-				string ss = webClient.DownloadString(url);
+				webClient.DownloadString(url);
 			}
 			catch( WebException )
 			{
@@ -184,7 +184,7 @@ namespace PI4_transmit
 				// buffer; callbackBuffer_out takes it only just before the index is set to -1,
 				// because the audio callback drops callbackBuffer_out while it sees -2 and reads
 				// it as soon as it sees -1.
-				PI4_encoder_tool.PI4_enc pi4_enc = new PI4_encoder_tool.PI4_enc((double)60,startPoint);
+				PI4_enc pi4_enc = new PI4_enc(60,startPoint);
 				float[] buffer;
 				pi4_enc.generate(60, TB_mgmMessages.Text, TB_cwMessages.Text,SetupAll_Data.keyingStyle, out buffer);
 
@@ -209,13 +209,13 @@ namespace PI4_transmit
 			if( audioDeviceActive && iCallbackBuffer_out==-2 )
 			{
 				int sampleRate = 12000;
-				double toneFreq = 800.0f; // 800 Hz
+				double toneFreq = 800.0; // 800 Hz
 				
 				// Five seconds of an 800 Hz sine at 12000 samples per second gives 60000 samples.
-				float[] buffer = new float[(int)(5*sampleRate)];    
+				float[] buffer = new float[5*sampleRate];    
 				
 				double phase = 0;
-				double step = 2.0 * Math.PI * toneFreq / (double)sampleRate;
+				double step = 2.0 * Math.PI * toneFreq / sampleRate;
 
     			for (int i = 0; i < buffer.Length; i++)
     			{
@@ -801,8 +801,6 @@ namespace PI4_transmit
 				PortAudio.PaDeviceInfo deviceInfo;
 				deviceInfo = PortAudio.Pa_GetDeviceInfo(i);
 
-				int hostApiInfo = (int)PortAudio.Pa_GetHostApiInfo(deviceInfo.hostApi).type;
-				
 				Console.WriteLine("Audio dev " + i.ToString("d2") + "  " + deviceInfo.maxInputChannels.ToString() +" " + deviceInfo.maxOutputChannels + " " + PortAudio.Pa_GetHostApiInfo(deviceInfo.hostApi).type + "  " + deviceInfo.name);
 			}
 
@@ -861,7 +859,6 @@ namespace PI4_transmit
 				// channels.
 				if ( deviceInfo.name==audioOutputDevice && deviceInfo.maxOutputChannels>0 && hostApiInfo==audioOutputHostApi)
 				{
-					PortAudio.PaHostApiTypeId hostType = (PortAudio.PaHostApiTypeId)audioOutputHostApi;
 					Console.WriteLine("audio.Start( " + foundOutputDevice + " , " + icount + " )");
 					audio.Start(foundOutputDevice,icount);
 					audioDeviceActive=true;
