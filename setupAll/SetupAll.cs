@@ -458,7 +458,7 @@ namespace setupAll
             this.HostApiValue = new int[PortAudio.PortAudio_GetHostApiCount() + 1];
             this.comboBox_host_api.Items.Clear();
             hostSelectItemIncluded = true;
-            this.comboBox_host_api.Items.Add(("Select host API"));
+            this.comboBox_host_api.Items.Add("Select host API");
             // -1 marks the placeholder slot as meaning no host API.
             this.HostApiValue[0] = -1;
 
@@ -529,7 +529,7 @@ namespace setupAll
             int index = 0;
             int deviceCount = PortAudio.portAudio_GetDeviceCount();
             this.comboBox_OutputSelect.Items.Clear();
-            this.comboBox_OutputSelect.Items.Add(("Select output device"));
+            this.comboBox_OutputSelect.Items.Add("Select output device");
             selectItemIncluded = true;
 
             for (int i = 0; i < deviceCount; i++)
@@ -542,7 +542,7 @@ namespace setupAll
                 if (host_api_type == orgHostAPI && deviceInfo.maxOutputChannels > 0)
                 {
                     comboBox_OutputSelect.Items.Add(deviceInfo.name);
-                    if ((deviceInfo.name == orgOutputDevice))
+                    if (deviceInfo.name == orgOutputDevice)
                     {
                         // The placeholder is removed only once. If device names repeat, the last
                         // match sets the index.
@@ -566,7 +566,7 @@ namespace setupAll
         {
             int deviceCount = PortAudio.portAudio_GetDeviceCount();
             this.comboBox_OutputSelect.Items.Clear();
-            this.comboBox_OutputSelect.Items.Add(("Select output device"));
+            this.comboBox_OutputSelect.Items.Add("Select output device");
             selectItemIncluded = true;
 
             for (int i = 0; i < deviceCount; i++)
