@@ -24,7 +24,7 @@ namespace PI4_transmit
 		private const int startPoint = 55;
 
 		private System.Windows.Forms.MenuStrip menuStrip1;
-		private System.Windows.Forms.ToolStripMenuItem fileToolStripMenuItem_exit;
+		private System.Windows.Forms.ToolStripMenuItem fileToolStripMenuItem;
 		private System.Windows.Forms.ToolStripMenuItem setupToolStripMenuItem_setup;
 		private System.Windows.Forms.ToolStripMenuItem helpToolStripMenuItem;
 		private System.Windows.Forms.TextBox TB_mgmMessages;
@@ -88,7 +88,7 @@ namespace PI4_transmit
 			InitializeComponent();
 		}
 		
-		private void Form1_Load(object sender, EventArgs e)
+		private void Form_PI4_main_Load(object sender, EventArgs e)
 		{
 			// init lydkort
 			try
@@ -96,9 +96,9 @@ namespace PI4_transmit
 				PortAudio.Pa_Initialize();
 				SetupAll_Data.audioDeviceChanged+=new ChangedOutputDeviceEventHandler(startAudio);
 			}
-			catch( SystemException eee )
+			catch( SystemException se )
 			{
-				MessageBox.Show(eee.ToString());
+				MessageBox.Show(se.ToString());
 			}
 			
 			// indl SO2R setup
@@ -159,7 +159,7 @@ namespace PI4_transmit
 
 		}
 
-		private void Form1_FormClosed(object sender, FormClosedEventArgs e)
+		private void Form_PI4_main_FormClosed(object sender, FormClosedEventArgs e)
 		{
 			// raise dispose of threads
 			if( AbortThreads != null)
@@ -424,24 +424,24 @@ namespace PI4_transmit
 		{
 			// Calling FormClosed here and again when Close raises it runs AbortThreads and
 			// SaveSettings twice.
-			Form1_FormClosed(this,new FormClosedEventArgs(CloseReason.UserClosing));
+			Form_PI4_main_FormClosed(this,new FormClosedEventArgs(CloseReason.UserClosing));
 			this.Close();
 
 		}
 
 		private void generateWavFileToolStripMenuItem_Click(object sender, EventArgs e)
 		{
-			GenerateWav.Form_generateWav f2 = new GenerateWav.Form_generateWav(startPoint, TB_mgmMessages.Text, TB_cwMessages.Text);
-			f2.ShowDialog();
-			f2.Dispose();
+			GenerateWav.Form_generateWav generateWav = new GenerateWav.Form_generateWav(startPoint, TB_mgmMessages.Text, TB_cwMessages.Text);
+			generateWav.ShowDialog();
+			generateWav.Dispose();
 		}
 
 		private void setupToolStripMenuItem_setup_Click(object sender, EventArgs e)
 		{
 			
-			setupAll.SetupAll f3 = new setupAll.SetupAll(pttTestStart);
-			f3.ShowDialog();
-			f3.Dispose();
+			setupAll.SetupAll setup = new setupAll.SetupAll(pttTestStart);
+			setup.ShowDialog();
+			setup.Dispose();
 
 		}
 		private void TB_mgmMessages_KeyPress(object sender, KeyPressEventArgs e)
@@ -451,9 +451,9 @@ namespace PI4_transmit
 
 		private void helpToolStripMenuItem_help_Click(object sender, EventArgs e)
 		{
-			Helps.EmbeddedHelp f4 = new Helps.EmbeddedHelp();
-			f4.ShowDialog();
-			f4.Dispose();
+			Helps.EmbeddedHelp help = new Helps.EmbeddedHelp();
+			help.ShowDialog();
+			help.Dispose();
 		}
 
 		private void toolStripMenuItem_programHomepage_Click(object sender, EventArgs e)
@@ -505,7 +505,7 @@ namespace PI4_transmit
 			this.components = new System.ComponentModel.Container();
 			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(Form_PI4_main));
 			this.menuStrip1 = new System.Windows.Forms.MenuStrip();
-			this.fileToolStripMenuItem_exit = new System.Windows.Forms.ToolStripMenuItem();
+			this.fileToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.generateWavFileToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.exitToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.setupToolStripMenuItem_setup = new System.Windows.Forms.ToolStripMenuItem();
@@ -536,7 +536,7 @@ namespace PI4_transmit
 			// menuStrip1
 			// 
 			this.menuStrip1.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
-									this.fileToolStripMenuItem_exit,
+									this.fileToolStripMenuItem,
 									this.setupToolStripMenuItem_setup,
 									this.helpToolStripMenuItem});
 			this.menuStrip1.Location = new System.Drawing.Point(0, 0);
@@ -545,14 +545,14 @@ namespace PI4_transmit
 			this.menuStrip1.TabIndex = 0;
 			this.menuStrip1.Text = "menuStrip1";
 			// 
-			// fileToolStripMenuItem_exit
+			// fileToolStripMenuItem
 			// 
-			this.fileToolStripMenuItem_exit.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+			this.fileToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
 									this.generateWavFileToolStripMenuItem,
 									this.exitToolStripMenuItem});
-			this.fileToolStripMenuItem_exit.Name = "fileToolStripMenuItem_exit";
-			this.fileToolStripMenuItem_exit.Size = new System.Drawing.Size(35, 20);
-			this.fileToolStripMenuItem_exit.Text = "&File";
+			this.fileToolStripMenuItem.Name = "fileToolStripMenuItem";
+			this.fileToolStripMenuItem.Size = new System.Drawing.Size(35, 20);
+			this.fileToolStripMenuItem.Text = "&File";
 			// 
 			// generateWavFileToolStripMenuItem
 			// 
@@ -764,8 +764,8 @@ namespace PI4_transmit
 			this.SizeGripStyle = System.Windows.Forms.SizeGripStyle.Hide;
 			this.StartPosition = System.Windows.Forms.FormStartPosition.Manual;
 			this.Text = "PI4-TX by N0CALL";
-			this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.Form1_FormClosed);
-			this.Load += new System.EventHandler(this.Form1_Load);
+			this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.Form_PI4_main_FormClosed);
+			this.Load += new System.EventHandler(this.Form_PI4_main_Load);
 			this.menuStrip1.ResumeLayout(false);
 			this.menuStrip1.PerformLayout();
 			this.ResumeLayout(false);
