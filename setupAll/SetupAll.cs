@@ -45,14 +45,14 @@ namespace setupAll
         private ComboBox comboBox_host_api;
         private string[] HostAps;
         private int[] HostApiValue;
-        private Label label13;
+        private Label label_hostApi;
         private ComboBox comboBox_OutputSelect;
-        private Label label14;
+        private Label label_outputDevice;
         private Label label_port_audio_version;
         private IContainer components = null;
         private FolderBrowserDialog folderBrowserDialog1;
         private ToolTip toolTip_setup;
-        private Label label1;
+        private Label label_outputLevel;
         private NumericUpDown NUD_outputLevel;
         private GroupBox groupBox_ptt;
         private Label label_pttComPort;
@@ -63,8 +63,8 @@ namespace setupAll
         private SerialPort serialPort_pttSetup;
         private pttTestEventStart pttTestStart;
         private Label label_portAudioVersionHeader;
-        private Label label2;
-        private GroupBox groupBox1;
+        private Label label_sampleRateWarning;
+        private GroupBox groupBox_keyingStyle;
         private RadioButton radioButton_keyingStyleFSK400;
         private RadioButton radioButton_keyingStyleFSK250;
         private RadioButton radioButton_keyingStyleOOK;
@@ -83,14 +83,14 @@ namespace setupAll
             this.button_cancel = new System.Windows.Forms.Button();
             this.groupBox_audio = new System.Windows.Forms.GroupBox();
             this.label_portAudioVersionHeader = new System.Windows.Forms.Label();
-            this.label2 = new System.Windows.Forms.Label();
-            this.label1 = new System.Windows.Forms.Label();
+            this.label_sampleRateWarning = new System.Windows.Forms.Label();
+            this.label_outputLevel = new System.Windows.Forms.Label();
             this.NUD_outputLevel = new System.Windows.Forms.NumericUpDown();
             this.button_ControlPanelSound = new System.Windows.Forms.Button();
             this.comboBox_host_api = new System.Windows.Forms.ComboBox();
-            this.label13 = new System.Windows.Forms.Label();
+            this.label_hostApi = new System.Windows.Forms.Label();
             this.comboBox_OutputSelect = new System.Windows.Forms.ComboBox();
-            this.label14 = new System.Windows.Forms.Label();
+            this.label_outputDevice = new System.Windows.Forms.Label();
             this.label_port_audio_version = new System.Windows.Forms.Label();
             this.folderBrowserDialog1 = new System.Windows.Forms.FolderBrowserDialog();
             this.toolTip_setup = new System.Windows.Forms.ToolTip(this.components);
@@ -101,14 +101,14 @@ namespace setupAll
             this.comboBox_pttComPort = new System.Windows.Forms.ComboBox();
             this.label_pttComPort = new System.Windows.Forms.Label();
             this.serialPort_pttSetup = new System.IO.Ports.SerialPort(this.components);
-            this.groupBox1 = new System.Windows.Forms.GroupBox();
+            this.groupBox_keyingStyle = new System.Windows.Forms.GroupBox();
             this.radioButton_keyingStyleOOK = new System.Windows.Forms.RadioButton();
             this.radioButton_keyingStyleFSK250 = new System.Windows.Forms.RadioButton();
             this.radioButton_keyingStyleFSK400 = new System.Windows.Forms.RadioButton();
             this.groupBox_audio.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.NUD_outputLevel)).BeginInit();
             this.groupBox_ptt.SuspendLayout();
-            this.groupBox1.SuspendLayout();
+            this.groupBox_keyingStyle.SuspendLayout();
             this.SuspendLayout();
             // 
             // button_OK
@@ -136,14 +136,14 @@ namespace setupAll
             // groupBox_audio
             // 
             this.groupBox_audio.Controls.Add(this.label_portAudioVersionHeader);
-            this.groupBox_audio.Controls.Add(this.label2);
-            this.groupBox_audio.Controls.Add(this.label1);
+            this.groupBox_audio.Controls.Add(this.label_sampleRateWarning);
+            this.groupBox_audio.Controls.Add(this.label_outputLevel);
             this.groupBox_audio.Controls.Add(this.NUD_outputLevel);
             this.groupBox_audio.Controls.Add(this.button_ControlPanelSound);
             this.groupBox_audio.Controls.Add(this.comboBox_host_api);
-            this.groupBox_audio.Controls.Add(this.label13);
+            this.groupBox_audio.Controls.Add(this.label_hostApi);
             this.groupBox_audio.Controls.Add(this.comboBox_OutputSelect);
-            this.groupBox_audio.Controls.Add(this.label14);
+            this.groupBox_audio.Controls.Add(this.label_outputDevice);
             this.groupBox_audio.Controls.Add(this.label_port_audio_version);
             this.groupBox_audio.Location = new System.Drawing.Point(12, 12);
             this.groupBox_audio.Name = "groupBox_audio";
@@ -161,25 +161,25 @@ namespace setupAll
             this.label_portAudioVersionHeader.TabIndex = 9;
             this.label_portAudioVersionHeader.Text = "PortAudio version:";
             // 
-            // label2
+            // label_sampleRateWarning
             // 
-            this.label2.AutoSize = true;
-            this.label2.ForeColor = System.Drawing.Color.Red;
-            this.label2.Location = new System.Drawing.Point(150, 129);
-            this.label2.Name = "label2";
-            this.label2.Size = new System.Drawing.Size(243, 13);
-            this.label2.TabIndex = 8;
-            this.label2.Text = "Make sure sound device uses 48 kHz sample rate";
-            this.toolTip_setup.SetToolTip(this.label2, "Please ensure that your sound device uses 48 kHz sample rate");
+            this.label_sampleRateWarning.AutoSize = true;
+            this.label_sampleRateWarning.ForeColor = System.Drawing.Color.Red;
+            this.label_sampleRateWarning.Location = new System.Drawing.Point(150, 129);
+            this.label_sampleRateWarning.Name = "label_sampleRateWarning";
+            this.label_sampleRateWarning.Size = new System.Drawing.Size(243, 13);
+            this.label_sampleRateWarning.TabIndex = 8;
+            this.label_sampleRateWarning.Text = "Make sure sound device uses 48 kHz sample rate";
+            this.toolTip_setup.SetToolTip(this.label_sampleRateWarning, "Please ensure that your sound device uses 48 kHz sample rate");
             // 
-            // label1
+            // label_outputLevel
             // 
-            this.label1.AutoSize = true;
-            this.label1.Location = new System.Drawing.Point(6, 111);
-            this.label1.Name = "label1";
-            this.label1.Size = new System.Drawing.Size(89, 13);
-            this.label1.TabIndex = 5;
-            this.label1.Text = "Output &level [dB]:";
+            this.label_outputLevel.AutoSize = true;
+            this.label_outputLevel.Location = new System.Drawing.Point(6, 111);
+            this.label_outputLevel.Name = "label_outputLevel";
+            this.label_outputLevel.Size = new System.Drawing.Size(89, 13);
+            this.label_outputLevel.TabIndex = 5;
+            this.label_outputLevel.Text = "Output &level [dB]:";
             // 
             // NUD_outputLevel
             // 
@@ -229,14 +229,14 @@ namespace setupAll
             this.comboBox_host_api.TabIndex = 1;
             this.comboBox_host_api.SelectedIndexChanged += new System.EventHandler(this.comboBox_host_api_SelectedIndexChanged);
             // 
-            // label13
+            // label_hostApi
             // 
-            this.label13.AutoSize = true;
-            this.label13.Location = new System.Drawing.Point(6, 17);
-            this.label13.Name = "label13";
-            this.label13.Size = new System.Drawing.Size(52, 13);
-            this.label13.TabIndex = 0;
-            this.label13.Text = "&Host API:";
+            this.label_hostApi.AutoSize = true;
+            this.label_hostApi.Location = new System.Drawing.Point(6, 17);
+            this.label_hostApi.Name = "label_hostApi";
+            this.label_hostApi.Size = new System.Drawing.Size(52, 13);
+            this.label_hostApi.TabIndex = 0;
+            this.label_hostApi.Text = "&Host API:";
             // 
             // comboBox_OutputSelect
             // 
@@ -251,14 +251,14 @@ namespace setupAll
             this.comboBox_OutputSelect.TabIndex = 3;
             this.comboBox_OutputSelect.SelectedIndexChanged += new System.EventHandler(this.comboBox_OutputSelect_SelectedIndexChanged);
             // 
-            // label14
+            // label_outputDevice
             // 
-            this.label14.AutoSize = true;
-            this.label14.Location = new System.Drawing.Point(6, 64);
-            this.label14.Name = "label14";
-            this.label14.Size = new System.Drawing.Size(77, 13);
-            this.label14.TabIndex = 2;
-            this.label14.Text = "&Output device:";
+            this.label_outputDevice.AutoSize = true;
+            this.label_outputDevice.Location = new System.Drawing.Point(6, 64);
+            this.label_outputDevice.Name = "label_outputDevice";
+            this.label_outputDevice.Size = new System.Drawing.Size(77, 13);
+            this.label_outputDevice.TabIndex = 2;
+            this.label_outputDevice.Text = "&Output device:";
             // 
             // label_port_audio_version
             // 
@@ -334,17 +334,17 @@ namespace setupAll
             this.label_pttComPort.TabIndex = 0;
             this.label_pttComPort.Text = "&COM port:";
             // 
-            // groupBox1
+            // groupBox_keyingStyle
             // 
-            this.groupBox1.Controls.Add(this.radioButton_keyingStyleFSK400);
-            this.groupBox1.Controls.Add(this.radioButton_keyingStyleFSK250);
-            this.groupBox1.Controls.Add(this.radioButton_keyingStyleOOK);
-            this.groupBox1.Location = new System.Drawing.Point(12, 225);
-            this.groupBox1.Name = "groupBox1";
-            this.groupBox1.Size = new System.Drawing.Size(402, 49);
-            this.groupBox1.TabIndex = 5;
-            this.groupBox1.TabStop = false;
-            this.groupBox1.Text = "Keying style";
+            this.groupBox_keyingStyle.Controls.Add(this.radioButton_keyingStyleFSK400);
+            this.groupBox_keyingStyle.Controls.Add(this.radioButton_keyingStyleFSK250);
+            this.groupBox_keyingStyle.Controls.Add(this.radioButton_keyingStyleOOK);
+            this.groupBox_keyingStyle.Location = new System.Drawing.Point(12, 225);
+            this.groupBox_keyingStyle.Name = "groupBox_keyingStyle";
+            this.groupBox_keyingStyle.Size = new System.Drawing.Size(402, 49);
+            this.groupBox_keyingStyle.TabIndex = 5;
+            this.groupBox_keyingStyle.TabStop = false;
+            this.groupBox_keyingStyle.Text = "Keying style";
             // 
             // radioButton_keyingStyleOOK
             // 
@@ -388,7 +388,7 @@ namespace setupAll
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.CancelButton = this.button_cancel;
             this.ClientSize = new System.Drawing.Size(421, 312);
-            this.Controls.Add(this.groupBox1);
+            this.Controls.Add(this.groupBox_keyingStyle);
             this.Controls.Add(this.button_pttTest800);
             this.Controls.Add(this.groupBox_ptt);
             this.Controls.Add(this.groupBox_audio);
@@ -410,8 +410,8 @@ namespace setupAll
             ((System.ComponentModel.ISupportInitialize)(this.NUD_outputLevel)).EndInit();
             this.groupBox_ptt.ResumeLayout(false);
             this.groupBox_ptt.PerformLayout();
-            this.groupBox1.ResumeLayout(false);
-            this.groupBox1.PerformLayout();
+            this.groupBox_keyingStyle.ResumeLayout(false);
+            this.groupBox_keyingStyle.PerformLayout();
             this.ResumeLayout(false);
 
         }
